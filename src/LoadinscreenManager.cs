@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class LoadinscreenManager : MonoBehaviour {
+
+
+	void Awake () {
+
+	}
+
+	/// <summary>
+	/// Loads on the first frame, so the loading screen shows only while that scene loads.
+	/// </summary>
+	void Start () {
+		Application.LoadLevel(5);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
