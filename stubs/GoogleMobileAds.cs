@@ -1,0 +1,135 @@
+// Stand-in for the Google Mobile Ads SDK classes that src/GoogleMobileAds/ lacks
+// (GoogleMobileAds.Api). No ad network is reached: a load completes on the next frame, and each ad
+// that shows prints one line on standard output.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        /// <summary>The stand-in's switch, set only by tests: every load fails.</summary>
+        public static bool FailLoads;
+
+        public static void Initialize(string appId) { }
+
+        internal static void Reset()
+        {
+            FailLoads = false;
+            RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
+        }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize(320, 50);
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+        public AdSize(int width, int height) { Width = width; Height = height; }
+    }
+
+    public enum AdPosition { Top, Bottom }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    /// <summary>Received through CustomNativeEventArgs; the game loads no native ads.</summary>
+    public class CustomNativeTemplateAd { }
+
+    public class BannerView
+    {
+        bool loaded;
+        public bool IsShowing { get; private set; }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        public void LoadAd(AdRequest request) { loaded = !MobileAds.FailLoads; }
+        public void Show()
+        {
+            IsShowing = loaded;
+            if (loaded) Console.WriteLine("ad: banner shown");
+        }
+        public void Hide() { IsShowing = false; }
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded, destroyed;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request)
+        {
+            Engine.Later(() =>
+            {
+                if (destroyed) return;
+                if (MobileAds.FailLoads)
+                {
+                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                    return;
+                }
+                loaded = true;
+                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            });
+        }
+        public bool IsLoaded() { return loaded; }
+        /// <summary>An interstitial shows once.</summary>
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("ad: interstitial shown");
+        }
+        public void Destroy() { destroyed = true; loaded = false; }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
+        bool loaded;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            Engine.Later(() =>
+            {
+                if (MobileAds.FailLoads)
+                {
+                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                    return;
+                }
+                loaded = true;
+                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            });
+        }
+        public bool IsLoaded() { return loaded; }
+
+        /// <summary>The video is watched to its end: rewarded, then closed, on the next frame.</summary>
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("ad: rewarded video shown");
+            Engine.Later(() =>
+            {
+                if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+                if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            });
+        }
+    }
+}
