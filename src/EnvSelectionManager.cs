@@ -100,7 +100,7 @@ public class EnvSelectionManager : MonoBehaviour {
 	{
 		if (CurrencyButtonIndex_ == 1) {
 			if(Singleton.SingletonRef.GetTotalCoinBalance() >= 40000){
-				Singleton.SingletonRef.TotalCoinBalance = Singleton.SingletonRef.TotalCoinBalance - 40000;
+				Singleton.SingletonRef.UpdateTotalCoinBalance(Singleton.SingletonRef.TotalCoinBalance - 40000);
 				TotalBalanceText.text = "" + Singleton.SingletonRef.TotalCoinBalance;
 
 				CurrencyButtons[0].SetActive(false);
@@ -116,7 +116,7 @@ public class EnvSelectionManager : MonoBehaviour {
 		}
 		if (CurrencyButtonIndex_ == 2) {
 			if(Singleton.SingletonRef.GetTotalCoinBalance() >= 80000){
-				Singleton.SingletonRef.TotalCoinBalance = Singleton.SingletonRef.TotalCoinBalance - 80000;
+				Singleton.SingletonRef.UpdateTotalCoinBalance(Singleton.SingletonRef.TotalCoinBalance - 80000);
 				TotalBalanceText.text = "" + Singleton.SingletonRef.TotalCoinBalance;
 
 				CurrencyButtons[1].SetActive(false);

@@ -233,6 +233,10 @@ public class MenuTests : GameTest
         Do("click Desert");
         Assert.Equal(5, Engine.LoadedScene);
         Assert.Equal(1, Singleton.SingletonRef.EnviornmentSelected);
+
+        Launch();
+        Assert.Equal(10000, Singleton.SingletonRef.GetTotalCoinBalance());
+        Assert.Equal(1, Singleton.SingletonRef.isDesertEnvUnlocked());
     }
 
     [Fact]
@@ -312,6 +316,7 @@ public class MenuTests : GameTest
         ToGarage();
         string screen = Screen();
         Assert.Contains("CarName: ROYALE", screen);
+        Assert.Contains("TotalCoinBalanceText: " + (100000 - 25000 - 1500 - 40000), screen);
         Assert.Contains("[NextButton]", screen);
         Do("click UpgradeButton");
         Assert.Contains("UpgradeStage0: Stage: 2", Screen());
