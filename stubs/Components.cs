@@ -148,12 +148,11 @@ namespace UnityEngine
     /// <summary>Device input, set by the host from the player's typed lines.</summary>
     public static class Input
     {
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly List<Touch> touches = new List<Touch>();
         public static Vector3 acceleration { get; set; }
 
-        public static float GetAxis(string axisName) { float value; return axes.TryGetValue(axisName, out value) ? value : 0f; }
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+        /// <summary>The host plays on a phone: no keyboard or joystick axis moves.</summary>
+        public static float GetAxis(string axisName) { return 0f; }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static void SetTouch(Touch touch)
@@ -165,7 +164,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            axes.Clear();
             touches.Clear();
             acceleration = Vector3.zero;
         }

@@ -30,10 +30,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public enum AdPosition { Top, Bottom }
@@ -50,16 +47,14 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         bool loaded;
-        public bool IsShowing { get; private set; }
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
         public void LoadAd(AdRequest request) { loaded = !MobileAds.FailLoads; }
         public void Show()
         {
-            IsShowing = loaded;
             if (loaded) Console.WriteLine("ad: banner shown");
         }
-        public void Hide() { IsShowing = false; }
+        public void Hide() { }
     }
 
     public class InterstitialAd

@@ -136,7 +136,6 @@ namespace UnityEngine
                 if (type != typeof(RectTransform)) Attach((Component)Activator.CreateInstance(type, true));
             }
         }
-        public GameObject() : this("New Game Object") { }
 
         public bool activeInHierarchy
         {
@@ -181,8 +180,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public bool CompareTag(string tag_) { return tag == tag_; }
-
         internal void Destroy()
         {
             if (destroyed) return;
@@ -199,7 +196,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         internal override bool Alive { get { return !destroyed && gameObject != null && !gameObject.destroyed; } }
         internal bool registered;
@@ -228,7 +225,7 @@ namespace UnityEngine
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
