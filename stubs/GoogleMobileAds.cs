@@ -13,6 +13,18 @@ namespace GoogleMobileAds.Api
 
         public static void Initialize(string appId) { }
 
+        /// <summary>Ends an ad's load: it fails under the switch, else the ad is marked loaded and OnAdLoaded is raised.</summary>
+        internal static void FinishLoad(object ad, Action markLoaded, EventHandler<EventArgs> loadedEvent, EventHandler<AdFailedToLoadEventArgs> failedEvent)
+        {
+            if (FailLoads)
+            {
+                if (failedEvent != null) failedEvent(ad, new AdFailedToLoadEventArgs { Message = "No fill" });
+                return;
+            }
+            markLoaded();
+            if (loadedEvent != null) loadedEvent(ad, EventArgs.Empty);
+        }
+
         internal static void Reset()
         {
             FailLoads = false;
@@ -69,14 +81,7 @@ namespace GoogleMobileAds.Api
         {
             Engine.Later(() =>
             {
-                if (destroyed) return;
-                if (MobileAds.FailLoads)
-                {
-                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                    return;
-                }
-                loaded = true;
-                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+                if (!destroyed) MobileAds.FinishLoad(this, () => loaded = true, OnAdLoaded, OnAdFailedToLoad);
             });
         }
         public bool IsLoaded() { return loaded; }
@@ -101,16 +106,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Engine.Later(() =>
-            {
-                if (MobileAds.FailLoads)
-                {
-                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                    return;
-                }
-                loaded = true;
-                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-            });
+            Engine.Later(() => MobileAds.FinishLoad(this, () => loaded = true, OnAdLoaded, OnAdFailedToLoad));
         }
         public bool IsLoaded() { return loaded; }
 
