@@ -34,11 +34,16 @@ public class Advertisment : MonoBehaviour {
     {
         DontDestroyOnLoad(transform.gameObject);
 
-        // Only the first instance becomes the shared reference, but every instance survives scene
-        // loads.
+        // Only the first instance becomes the shared reference and survives scene loads; a later
+        // one is destroyed, so the rewarded video's handlers are attached once.
         if (AdvertismentManagerRef == null)
         {
             AdvertismentManagerRef = this;
+        }
+        else
+        {
+            DestroyImmediate(gameObject);
+            return;
         }
 
         messageText = "Awake Request Called";
@@ -81,6 +86,8 @@ public class Advertisment : MonoBehaviour {
     {
 		string adUnitId ="YOUR_BANNER_AD_UNIT_ID";
 
+		if (bannerView != null) bannerView.Destroy();
+
  		// Create a 320x50 banner at the bottom of the screen.
 		bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
 
@@ -98,7 +105,6 @@ public class Advertisment : MonoBehaviour {
         if (bannerView != null)
         {
             bannerView.Show();
-            RequestBanner();
             return true;
         }
 
@@ -117,7 +123,7 @@ public class Advertisment : MonoBehaviour {
     {
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
       
-        // An interstitial is used once. Each show builds a new one, and the old one is destroyed
+        // An interstitial is used once. Each close builds a new one, and the old one is destroyed
         // before it is replaced.
         if (interstitial != null) interstitial.Destroy();
 
@@ -134,6 +140,7 @@ public class Advertisment : MonoBehaviour {
         // Handlers attach to each new instance, so they follow the replacement.
         interstitial.OnAdFailedToLoad += InterstitialDelegate;
         interstitial.OnAdLoaded+= InterstitialisLoaded;
+        interstitial.OnAdClosed += InterstitialClosed;
     }
 
 	public bool ShowInterstitialAd()
@@ -144,7 +151,6 @@ public class Advertisment : MonoBehaviour {
             messageText = "Show Ad Called";
             Debug.Log("Show Ad Called");
 			interstitial.Show();
-            RequestInterstitial();
             return true;
 		}
 
@@ -166,6 +172,10 @@ public class Advertisment : MonoBehaviour {
         messageText = "loaded";
         Debug.Log("InterstitialLoaded  to serve");
 
+    }
+    public void InterstitialClosed(object sender, System.EventArgs args)
+    {
+        RequestInterstitial();
     }
 
 	public void RequestVideoAds()

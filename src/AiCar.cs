@@ -29,6 +29,7 @@ public class AiCar : MonoBehaviour {
     GameObject [] OtherLaneObj = new GameObject[2];
     bool isDestoryRequired; //FOR OPTIMISATION PURPOSE TO DESTROY CAR OUTSIDE CAMERA RANGE 
     bool isColliderDisabledWhenAnybodyGotCollided;
+    bool isDashedCarRemoved;
 
     void Awake()
     {
@@ -143,19 +144,20 @@ public class AiCar : MonoBehaviour {
 					// list and are destroyed in this frame.
 					if(GameManager.GameManagerRef.GetPlayerCar().transform.position.z - transform.position.z >15f)
 					{
-						TrafficManager.RemoveCarFromList(CarStatus.LaneNumber,CarStatus.MyIndexNumber);
+						TrafficManager.RemoveCarFromList(GetSlotLaneNumber(),CarStatus.MyIndexNumber);
 						isDestoryRequired = true;
 					}
 					if(transform.position.z - GameManager.GameManagerRef.GetPlayerCar().transform.position.z >150f)
 					{
-						TrafficManager.RemoveCarFromList(CarStatus.LaneNumber,CarStatus.MyIndexNumber);
+						TrafficManager.RemoveCarFromList(GetSlotLaneNumber(),CarStatus.MyIndexNumber);
 						isDestoryRequired = true;
 					}  
-					// A dashed car leaves the list at once but stays for 2 s so its Animator can
-					// play.
-					if(CarStatus.Am_i_Dashed)
+					// A dashed car leaves the list once, at once, but stays for 2 s so its Animator
+					// can play.
+					if(CarStatus.Am_i_Dashed && !isDashedCarRemoved)
 					{ 
-						TrafficManager.RemoveCarFromList(CarStatus.LaneNumber,CarStatus.MyIndexNumber);
+						isDashedCarRemoved = true;
+						TrafficManager.RemoveCarFromList(GetSlotLaneNumber(),CarStatus.MyIndexNumber);
 						rb.isKinematic =true;
 						gameObject.GetComponent<Animator>().enabled = true;
 						StartCoroutine(Delay(2));
@@ -189,6 +191,18 @@ public class AiCar : MonoBehaviour {
         {
             DestroyImmediate(gameObject);
         }
+    }
+
+    /// <summary>
+    /// While a lane change runs, the car's slot is already in the target lane.
+    /// </summary>
+    int GetSlotLaneNumber()
+    {
+        if(isChangeLane)
+        {
+            return CarStatus.LaneNumber == 2 ? 3 : 2;
+        }
+        return CarStatus.LaneNumber;
     }
 
     public GameObject [] GetMyLaneDataObj(int laneNumber_)
@@ -291,7 +305,7 @@ public class AiCar : MonoBehaviour {
             if(TempVec.x >= Lane3Transform.x)
             {
                 TempVec.x -=  Time.deltaTime *1.5f;
-                TempVec.z -= Time.deltaTime * 1.2f;
+                TempVec.z += Time.deltaTime * 1.2f;
             }
             else
             {

@@ -17,10 +17,10 @@ public class FPSDisplay : MonoBehaviour {
 
 		GUIStyle style = new GUIStyle();
 		 
-		// Integer math: h = 1400 gives a rect 4 high and font size 280.
-		Rect rect = new Rect(0, 0, w, h * 2 / 700);
+		// Integer math: h = 1400 gives a rect 28 high and font size 28.
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
 		style.alignment = TextAnchor.UpperLeft;
-		style.fontSize = h * 2 / 10;
+		style.fontSize = h * 2 / 100;
 		style.normal.textColor = new Color (0.0f, 0.0f, 0.0f, 1.0f);
 		float msec = deltaTime * 1000.0f;
 		float fps = 1.0f / deltaTime;

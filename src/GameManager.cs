@@ -72,6 +72,9 @@ public class GameManager : MonoBehaviour {
 
 		Singleton.SingletonRef.CurrentScene = 5; //Current Scene 5 From Build Index
 
+		// Only the timer mode runs the timer.
+		isTimerRunning = GetSelectedMode () == Constants.Timer_Mode;
+
 
 		//Play Game Music Here
 		if (Singleton.SingletonRef.GetGameSound () == 1) {
@@ -96,10 +99,9 @@ public class GameManager : MonoBehaviour {
 
 		//Timer Logic
 		if (Time.timeScale != 0 && isTimerRunning && !TimerRunsOut) {
-			// Uses the fixed step rather than frame time, so with a 0.02 step and 60 frames a
-			// second the 20 unit timer falls by about 0.12 a second and lasts close to three
-			// minutes.
-			TimerValue -= Time.fixedDeltaTime / 10;
+			// The 20 unit timer falls by 0.1 a second of game time, so it lasts 200 seconds at
+			// any frame rate.
+			TimerValue -= Time.deltaTime / 10;
 			if(TimerValue <= 0){
 				TimerRunsOut = true;
 				// Running out of time is handled the same as a crash, so the same result screen

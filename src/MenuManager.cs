@@ -491,6 +491,9 @@ public class MenuManager : MonoBehaviour
 		PrivacyButton.SetActive(true);
 		SoundObj.SetActive(true);
 		GameControlsObj.SetActive(true);
+		TitleImage.SetActive(true);
+		AnimInfo.SetBool("HideTitle", false);
+		Singleton.SingletonRef.isPlayButtonPressed = false;
 	}
 	public void SwitchGameControls()
 	{

@@ -31,7 +31,8 @@ public class RewardedVideoManager : MonoBehaviour {
             if (Advertisment.AdvertismentManagerRef.isRewardedAdLoaded() || UnityAdsManager.UnityAdsManagerRef.isRewardedVideoAvailable()) {
                 if (!WatchVideoButton.activeSelf) {
                     // In scene 6 the button appears after 2.3 s; in other scenes it appears with
-                    // no extra wait.
+                    // no extra wait. One wait runs at a time.
+                    isShowWatchVideo = false;
                     if (Singleton.SingletonRef.CurrentScene == 6)
                     {
                         StartCoroutine(ShowButtonDelay(2.3f));
@@ -74,6 +75,7 @@ public class RewardedVideoManager : MonoBehaviour {
         yield return new WaitForSeconds(time_);
 
         WatchVideoButton.SetActive(true);
+        isShowWatchVideo = true;
     }
 
     /// <summary>

@@ -291,13 +291,14 @@ public class SimpleCarController : MonoBehaviour {
             else
             {
                 // After a crash or dash, the running timers are added to the totals once. The
-                // opposite-lane timer has its first second removed, the same as
-                // CheckOverOppositeDirection does.
+                // opposite-lane timer counts only once started and has its first second removed,
+                // the same as CheckOverOppositeDirection does.
                 if (!isScoreRecored)
                 {
                     isScoreRecored = true;
                     GameManager.GameManagerRef.KeepAbove100KMH += Above100KmhTime;
-                    GameManager.GameManagerRef.OppositeDirections += (OppositeDirectionTime - 1);
+                    if (isOppositeDirectionTimeStarted)
+                        GameManager.GameManagerRef.OppositeDirections += (OppositeDirectionTime - 1);
                 }
             }
 
@@ -320,7 +321,7 @@ public class SimpleCarController : MonoBehaviour {
         if (CurrentCarSpeed >= 100)
         {
             is100KmhCheckStarted = true;
-            Above100KmhTime += Time.fixedDeltaTime;
+            Above100KmhTime += Time.deltaTime;
             HudController.HudObj.ShowHighSpeedText(Above100KmhTime);
         }
 
@@ -346,7 +347,7 @@ public class SimpleCarController : MonoBehaviour {
     {
         if (this.transform.position.x <= -0.1f && CurrentCarSpeed > DefaultSpeed)
         {
-            OppositeDirectionTime += Time.fixedDeltaTime;
+            OppositeDirectionTime += Time.deltaTime;
             if (OppositeDirectionTime >= 1)
             {
                 isOppositeDirectionTimeStarted = true;
@@ -817,7 +818,6 @@ public class SimpleCarController : MonoBehaviour {
                     CurrentOVerTakeTime = Time.time;
                     CheckOverCombo();
                     GameManager.GameManagerRef.CloseOvertakes += 1;
-                    GameManager.GameManagerRef.Score += OvertakeValue;
                     HudController.HudObj.ShowOvertakeScore(transform, OvertakeValue);
                     other.GetComponent<BoxCollider>().enabled = false;
                 }

@@ -10,11 +10,15 @@ public class UnityAdsManager : MonoBehaviour {
     {
         DontDestroyOnLoad(transform.gameObject);
 
-        // Only the first instance becomes the shared reference; every instance survives scene
-        // loads.
+        // Only the first instance becomes the shared reference and survives scene loads; a later
+        // one is destroyed.
         if (UnityAdsManagerRef == null)
         {
             UnityAdsManagerRef = this;
+        }
+        else
+        {
+            DestroyImmediate(gameObject);
         }
     }
 
@@ -55,8 +59,7 @@ public class UnityAdsManager : MonoBehaviour {
     }
 	void HandleShowResult(ShowResult result)
 	{
-		// Finished grants coins, then closes. Skipped only closes. Failed calls neither, so the
-		// watch button stays disabled.
+		// Finished grants coins, then closes. Skipped and Failed only close.
 		if (result == ShowResult.Finished) {
 			if (RewardedVideoManager.RewardedVideoRef != null) {
 				RewardedVideoManager.RewardedVideoRef.RewardCurrency ();
@@ -69,7 +72,10 @@ public class UnityAdsManager : MonoBehaviour {
                 RewardedVideoManager.RewardedVideoRef.VideoAdClosed();
             }
         } else if (result == ShowResult.Failed) {
-           
+            if (RewardedVideoManager.RewardedVideoRef != null)
+            {
+                RewardedVideoManager.RewardedVideoRef.VideoAdClosed();
+            }
 		}
 	}
 

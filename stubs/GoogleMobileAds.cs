@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK classes that src/GoogleMobileAds/ lacks
-// (GoogleMobileAds.Api). No ad network is reached: a load completes on the next frame, and each ad
-// that shows prints one line on standard output.
+// (GoogleMobileAds.Api). No ad network is reached: a load completes on the next frame, each ad
+// that shows prints one line on standard output, and so does a shown ad that closes or hides.
 using System;
 using UnityEngine;
 
@@ -58,15 +58,23 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        bool loaded;
+        bool loaded, shown;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
         public void LoadAd(AdRequest request) { loaded = !MobileAds.FailLoads; }
         public void Show()
         {
-            if (loaded) Console.WriteLine("ad: banner shown");
+            if (!loaded) return;
+            shown = true;
+            Console.WriteLine("ad: banner shown");
         }
-        public void Hide() { }
+        public void Hide()
+        {
+            if (!shown) return;
+            shown = false;
+            Console.WriteLine("ad: banner hidden");
+        }
+        public void Destroy() { loaded = shown = false; }
     }
 
     public class InterstitialAd
@@ -74,6 +82,7 @@ namespace GoogleMobileAds.Api
         bool loaded, destroyed;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId) { }
 
@@ -85,12 +94,18 @@ namespace GoogleMobileAds.Api
             });
         }
         public bool IsLoaded() { return loaded; }
-        /// <summary>An interstitial shows once.</summary>
+        /// <summary>An interstitial shows once; the player closes it on the next frame, unless it was destroyed.</summary>
         public void Show()
         {
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("ad: interstitial shown");
+            Engine.Later(() =>
+            {
+                if (destroyed) return;
+                Console.WriteLine("ad: interstitial closed");
+                if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            });
         }
         public void Destroy() { destroyed = true; loaded = false; }
     }

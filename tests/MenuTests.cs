@@ -191,6 +191,11 @@ public class MenuTests : GameTest
         Do("wait 3.5");
         Assert.Contains("[WatchVideoButton]", Screen());
         Assert.DoesNotContain("MoneyTextObj", Screen());
+
+        // The launch scene loaded again adds no second ad manager, so a video still pays once.
+        Application.LoadLevel(0);
+        Do("wait 7", "click PlayButton", "click WatchVideoButton", "wait 0.1");
+        Assert.Equal(2900, Coins);
     }
 
     [Fact]
@@ -259,7 +264,9 @@ public class MenuTests : GameTest
         ads.RequestBanner();
         Assert.True(ads.ShowBannerAd());
         Assert.Contains("ad: banner shown", Output.ToString());
+        Assert.True(ads.ShowBannerAd());
         ads.HideBanner();
+        Assert.Contains("ad: banner hidden", Output.ToString());
 
         MobileAds.FailLoads = true;
         ads.RequestInterstitial();
@@ -268,6 +275,9 @@ public class MenuTests : GameTest
         MobileAds.FailLoads = false;
         Do("wait 0.1");
         Assert.True(ads.ShowInterstitialAd());
+        Do("wait 0.1");
+        // Each shown interstitial stays until the player closes it.
+        Assert.Equal(2, Output.ToString().Split("ad: interstitial closed").Length - 1);
 
         UnityAdsManager.UnityAdsManagerRef.ShowIntertialAds();
         Do("wait 0.1");

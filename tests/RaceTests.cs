@@ -21,6 +21,12 @@ public class RaceTests : GameTest
         Assert.True(Game.isCarCollided);
     }
 
+    /// <summary>The seconds a HUD timer text shows.</summary>
+    static float Shown(UnityEngine.UI.Text text)
+    {
+        return float.Parse(text.text.Split('\n')[1], System.Globalization.CultureInfo.InvariantCulture);
+    }
+
     /// <summary>Moves a traffic car of the given direction into the player's lane, just ahead of it.</summary>
     void PutTrafficAhead(int direction)
     {
@@ -155,6 +161,9 @@ public class RaceTests : GameTest
         Assert.Contains("OvertakeScore: +", Screen());
         Assert.True(Game.Score > 0.25f * 50 * 25);
         Assert.Contains("HighSpeedText: HIGH SPEED: ", Screen());
+        float high = Shown(HudController.HudObj.HighSpeedText);
+        Do("wait 1");
+        Assert.InRange(Shown(HudController.HudObj.HighSpeedText) - high, 0.9f, 1.1f);
     }
 
     [Fact]
@@ -173,8 +182,10 @@ public class RaceTests : GameTest
         int passedBefore = Game.CloseOvertakes;
         for (int i = 1; i <= 8; i++)
         {
+            float score = Game.Score;
             Player.OnTriggerEnter(passed);
             Assert.Equal("+" + System.Math.Min(i, 7) * 100, HudController.HudObj.OvertakeScore.text);
+            Assert.Equal(score + System.Math.Min(i, 7) * 100, Game.Score);
             Do("wait 1");
         }
         Assert.Contains("Combo_Text: COMBO:  x8", Screen());
@@ -192,9 +203,11 @@ public class RaceTests : GameTest
         Do("tilt -1", "wait 0.5", "tilt 1", "wait 0.3", "tilt 0");
         Assert.Equal(0f, Game.OppositeDirections);
         Do("tilt -1", "wait 2");
-        Assert.Contains("OppositeDirectionTimeText: WRONG LANE  1.", Screen());
+        float wrong = Shown(HudController.HudObj.OppositeDirectionTimeText);
+        Do("wait 1");
+        Assert.InRange(Shown(HudController.HudObj.OppositeDirectionTimeText) - wrong, 0.9f, 1.1f);
         Do("tilt 1", "wait 0.3", "tilt 0");
-        Assert.InRange(Game.OppositeDirections, 1.2f, 1.7f);
+        Assert.InRange(Game.OppositeDirections, 1.8f, 2.3f);
         Assert.DoesNotContain("WRONG LANE", Screen());
     }
 
@@ -226,6 +239,7 @@ public class RaceTests : GameTest
         float z = dashed.transform.position.z;
         Do("wait 1.9");
         Assert.Equal(z, dashed.transform.position.z);
+        Assert.InRange(TrafficManager.TotalLanesCarCount, 0, 8);
         Do("wait 0.2");
         Assert.NotEqual(dashed, Player);
         Assert.Equal(z, Player.transform.position.z, 1);
@@ -235,17 +249,21 @@ public class RaceTests : GameTest
         PutTrafficAhead(1);
         Assert.True(Game.isCarCollided);
         Assert.True(Player.ExplosionEffect.activeSelf);
+        Assert.Equal(0f, Game.OppositeDirections);
     }
 
     [Fact]
     public void J17_TimerModeCountsDownAndEndsTheRun()
     {
+        ToRace();
+        Do("wait 3");
+        Assert.Equal(20f, Game.GetTimerValue());
         ToRace("Timer");
         Do("wait 3");
         Assert.Contains("TimerText: Time: 19.", Screen());
-        Do("wait 160");
+        Do("wait 190");
         Assert.False(Game.IsTimerRunsOut());
-        Do("wait 7");
+        Do("wait 10");
         Assert.True(Game.IsTimerRunsOut());
         Assert.True(Game.ResultScreenObj.activeSelf);
     }
@@ -253,7 +271,7 @@ public class RaceTests : GameTest
     [Fact]
     public void J18_PauseStopsTheCarAndTheTimerResumeGoesOnHomeOpensTheGarage()
     {
-        ToRace();
+        ToRace("Timer");
         Do("wait 4", "click PauseButton");
         Assert.Contains("[Resume]", Screen());
         float z = Player.transform.position.z, timer = Game.GetTimerValue();
@@ -295,6 +313,8 @@ public class RaceTests : GameTest
         Assert.Contains("[WatchVideoButton]", screen);
         Do("click WatchVideoButton");
         Assert.Equal(2700 + total, Coins);
+        Do("wait 1");
+        Assert.DoesNotContain("[WatchVideoButton]", Screen());
         Do("click Restart");
         Assert.Equal(5, Engine.LoadedScene);
         Assert.Equal(0f, Game.Score);
