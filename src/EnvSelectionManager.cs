@@ -24,7 +24,7 @@ public class EnvSelectionManager : MonoBehaviour {
 
 	void Awake(){
 
-		Singleton.SingletonRef.CurrentScene = 3;
+		Singleton.SingletonRef.CurrentScene = Constants.EnvSelectionScreen;
 
 		AudioBuffer = this.transform.GetComponents<AudioSource>();
 
@@ -87,11 +87,11 @@ public class EnvSelectionManager : MonoBehaviour {
 			break;
 		}
 		if (Selected) {
-			Application.LoadLevel(4);
+			Application.LoadLevel(Constants.LoadingScreen);
 		}
 	}
 	public void BackPressed(){
-		Application.LoadLevel(2);
+		Application.LoadLevel(Constants.ModeSelectionScreen);
 	}
 	/// <summary>
 	/// Button indices 1 and 2 map to array slots 0 and 1. With too few coins nothing changes.

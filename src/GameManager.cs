@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour {
 
 	void Start () {
 
-		Singleton.SingletonRef.CurrentScene = 5; //Current Scene 5 From Build Index
+		Singleton.SingletonRef.CurrentScene = Constants.GameplayScreen; //Current Scene From Build Index
 
 		// Only the timer mode runs the timer.
 		isTimerRunning = GetSelectedMode () == Constants.Timer_Mode;
@@ -155,7 +155,7 @@ public class GameManager : MonoBehaviour {
 		//Menu Scene
 		Time.timeScale = 1f;
 		// Time must be reset before loading, or the menu scene would start frozen after a pause.
-		Application.LoadLevel (1);
+		Application.LoadLevel (Constants.GarageScreen);
 	}
 
 	IEnumerator Delay(float time_){

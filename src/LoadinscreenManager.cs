@@ -11,7 +11,7 @@ public class LoadinscreenManager : MonoBehaviour {
 	/// Loads on the first frame, so the loading screen shows only while that scene loads.
 	/// </summary>
 	void Start () {
-		Application.LoadLevel(5);
+		Application.LoadLevel(Constants.GameplayScreen);
 	}
 	
 	// Update is called once per frame

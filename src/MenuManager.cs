@@ -50,8 +50,7 @@ public class MenuManager : MonoBehaviour
 		MenuMangerRef = this;
 		
 		Application.targetFrameRate = 60;
-		// Scene 1 is the menu; the mode selection screen sets 2.
-		Singleton.SingletonRef.CurrentScene = 1;// the current scene is Menu
+		Singleton.SingletonRef.CurrentScene = Constants.GarageScreen;// the current scene is Menu
 		
 		// AudioBuffer[0] is played on a car purchase, so at least one AudioSource must sit on this
 		// object.
@@ -467,8 +466,7 @@ public class MenuManager : MonoBehaviour
 		// The chosen car is saved before mode selection loads so the race knows which car to use.
 		Singleton.SingletonRef.SetSelectedPlayerIndex(ShowingCarIndex);
 		
-		// Build index 2 is the mode selection scene.
-		Application.LoadLevel(2);
+		Application.LoadLevel(Constants.ModeSelectionScreen);
 	}
 	//Inital PlayButton Clicked
 	public void PlayButtonClicked()

@@ -12,7 +12,7 @@ public class ModeSelectionManager : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
-		Singleton.SingletonRef.CurrentScene = 2;
+		Singleton.SingletonRef.CurrentScene = Constants.ModeSelectionScreen;
 	}
 	void Start () 
 	{
@@ -54,12 +54,11 @@ public class ModeSelectionManager : MonoBehaviour
 		//LoadNextScene
 		if(Mode_ >= 1 && Mode_ <= 3)
 		{
-			// Build index 3 is the race scene.
-			Application.LoadLevel(3);
+			Application.LoadLevel(Constants.EnvSelectionScreen);
 		}
 	}
 	public void BackPressed()
 	{
-		Application.LoadLevel(1);// Main Menu LEVEL
+		Application.LoadLevel(Constants.GarageScreen);// Main Menu LEVEL
 	}
 }

@@ -26,7 +26,7 @@ public class ResultScreenManager : MonoBehaviour {
 
 	void Awake(){
 
-		Singleton.SingletonRef.CurrentScene = 6;
+		Singleton.SingletonRef.CurrentScene = Constants.ResultScreen;
 
 		// Awake runs once for each result screen shown, so this counts finished runs.
 		Singleton.SingletonRef.NumberOfGameplayPlayedTillNow += 1;
@@ -154,12 +154,12 @@ public class ResultScreenManager : MonoBehaviour {
 
 	public void RestartClicked(){
 		//Game Scene
-		Application.LoadLevel(4);
+		Application.LoadLevel(Constants.LoadingScreen);
 	}
 
 	public void HomePressed(){
 		//Menu Screen
-		Application.LoadLevel(1);
+		Application.LoadLevel(Constants.GarageScreen);
 	}
 
 	//Helper Functions

@@ -30,10 +30,10 @@ public class RewardedVideoManager : MonoBehaviour {
         if (isShowWatchVideo && Advertisment.AdvertismentManagerRef != null) {
             if (Advertisment.AdvertismentManagerRef.isRewardedAdLoaded() || UnityAdsManager.UnityAdsManagerRef.isRewardedVideoAvailable()) {
                 if (!WatchVideoButton.activeSelf) {
-                    // In scene 6 the button appears after 2.3 s; in other scenes it appears with
+                    // On the result screen the button appears after 2.3 s; elsewhere it appears with
                     // no extra wait. One wait runs at a time.
                     isShowWatchVideo = false;
-                    if (Singleton.SingletonRef.CurrentScene == 6)
+                    if (Singleton.SingletonRef.CurrentScene == Constants.ResultScreen)
                     {
                         StartCoroutine(ShowButtonDelay(2.3f));
                     }
@@ -65,8 +65,8 @@ public class RewardedVideoManager : MonoBehaviour {
 
         MoneyTextObj.SetActive(false);
 
-        // In scene 6 the button is not re-enabled here.
-        if (Singleton.SingletonRef.CurrentScene != 6) {
+        // On the result screen the button is not re-enabled here.
+        if (Singleton.SingletonRef.CurrentScene != Constants.ResultScreen) {
             isShowWatchVideo = true;
         }
     }

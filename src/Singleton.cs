@@ -16,7 +16,7 @@ public class Singleton : MonoBehaviour
     [HideInInspector]
     public int ResultTotalReward;
     public int TotalCoinBalance = 2500;
-    public int CurrentScene = 5;
+    public int CurrentScene = Constants.GameplayScreen;
     int GameControls;
     int GameSound = 1;
     public bool isAdShownInFirstSession;

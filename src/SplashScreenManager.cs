@@ -5,7 +5,7 @@ public class SplashScreenManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // After a 6 s splash the interstitial is requested, then scene index 1 loads 0.1 s later.
+        // After a 6 s splash the interstitial is requested, then the garage scene loads 0.1 s later.
         StartCoroutine(Delay(6));
 
 	}
@@ -19,7 +19,7 @@ public class SplashScreenManager : MonoBehaviour {
     IEnumerator LevelTimeDelay(float time_)
     {
         yield return new WaitForSeconds(time_);
-        Application.LoadLevel(1);
+        Application.LoadLevel(Constants.GarageScreen);
     }
 	
 	// Update is called once per frame

@@ -33,11 +33,11 @@ public class UnityAdsManager : MonoBehaviour {
 	}
 	System.Collections.IEnumerator ShowAdWhenReady()
 	{
-		// Polls once per frame until an ad is ready. In scene 5 it then ends without showing
+		// Polls once per frame until an ad is ready. In the gameplay scene it then ends without showing
 		// anything.
 		while (!Advertisement.isReady())
 			yield return null;
-        if (Singleton.SingletonRef.CurrentScene != 5) {
+        if (Singleton.SingletonRef.CurrentScene != Constants.GameplayScreen) {
             Advertisement.Show();
         }
     }
