@@ -8,10 +8,10 @@ public class AiCar : MonoBehaviour {
     public class Status
     {
         /// <summary>
-        /// A MyIndexNumber of -1 means the car has no slot in a lane array. Direction 1 drives
+        /// A MyIndexNumber of -1 means the car has no slot in a lane array. The up direction drives
         /// toward its own speed cap; any other value follows the player's speed.
         /// </summary>
-        public int LaneNumber, MyIndexNumber = -1, direction = 2;
+        public int LaneNumber, MyIndexNumber = -1, direction = Constants.Down_Direction;
         public bool LaneChangeAllowed;
         public int speed;
         public bool Am_i_Collided, Am_i_Dashed;
@@ -67,7 +67,7 @@ public class AiCar : MonoBehaviour {
 						rb.AddForce(transform.forward * GetBreakingForce());
 					}
 				}
-				else if(CarStatus.direction == 1)
+				else if(CarStatus.direction == Constants.UP_Direction)
 				{
 					if (CarStatus.speed <= CarStatus.Speed_Max_Limit)
 					{

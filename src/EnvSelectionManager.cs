@@ -67,21 +67,21 @@ public class EnvSelectionManager : MonoBehaviour {
 		switch (Mode_) {
 		case 0:
 			Selected = true;
-			Singleton.SingletonRef.EnviornmentSelected = 0;
+			Singleton.SingletonRef.EnviornmentSelected = Constants.CountrySide_Mode;
 			Debug.Log("selected env "+ Singleton.SingletonRef.EnviornmentSelected);
 			break;
 		case 1:
 			if (isDesertUnlocked == 1) {
 				
 				Selected = true;
-				Singleton.SingletonRef.EnviornmentSelected = 1;
+				Singleton.SingletonRef.EnviornmentSelected = Constants.DesertSide_Mode;
 				Debug.Log("selected env "+ Singleton.SingletonRef.EnviornmentSelected);
 			}
 			break;
 		case 2:
 			if (isNightUnlocked == 1) {
 				Selected = true;
-				Singleton.SingletonRef.EnviornmentSelected = 2;
+				Singleton.SingletonRef.EnviornmentSelected = Constants.Night_Mode;
 				Debug.Log("selected env "+ Singleton.SingletonRef.EnviornmentSelected);
 			}
 			break;

@@ -80,7 +80,7 @@ public class HudController : MonoBehaviour {
 	void Start () {
 
 		//Check If Timer Mode
-		if (GameManager.GameManagerRef.GetSelectedMode () == 3)
+		if (GameManager.GameManagerRef.GetSelectedMode () == Constants.Timer_Mode)
 			TimerObj.SetActive (true);
 		else
 			TimerObj.SetActive (false);
@@ -106,7 +106,7 @@ public class HudController : MonoBehaviour {
 				ShowDistanceText ();
 				ShowCarSpeed ();
 				ShowScore ();
-				if (GameManager.GameManagerRef.GetSelectedMode () == 3) {
+				if (GameManager.GameManagerRef.GetSelectedMode () == Constants.Timer_Mode) {
 					ShowTimer ();
 				}
 

@@ -37,22 +37,22 @@ public class ModeSelectionManager : MonoBehaviour
 	}
 	public void ModeSelected(int Mode_)
 	{
-		// 1 is one-way, 2 two-way, 3 timer; any other value changes nothing and loads no scene.
+		// Only the three game modes are taken; any other value changes nothing and loads no scene.
 		switch(Mode_)	
 		{
-		case 1:
-			Singleton.SingletonRef.GameModeSelected = 1;// OneWay Mode
+		case Constants.OneWay_Mode:
+			Singleton.SingletonRef.GameModeSelected = Constants.OneWay_Mode;
 			break;
-		case 2:
-			Singleton.SingletonRef.GameModeSelected = 2;// TwoWay Mode
+		case Constants.TwoWay_Mode:
+			Singleton.SingletonRef.GameModeSelected = Constants.TwoWay_Mode;
 			break;
-		case 3:
-			Singleton.SingletonRef.GameModeSelected = 3;// Timer Mode
+		case Constants.Timer_Mode:
+			Singleton.SingletonRef.GameModeSelected = Constants.Timer_Mode;
 			break;
 		}
 		
 		//LoadNextScene
-		if(Mode_ >= 1 && Mode_ <= 3)
+		if(Mode_ >= Constants.OneWay_Mode && Mode_ <= Constants.Timer_Mode)
 		{
 			Application.LoadLevel(Constants.EnvSelectionScreen);
 		}

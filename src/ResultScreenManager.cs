@@ -55,8 +55,8 @@ public class ResultScreenManager : MonoBehaviour {
 		if(GameManager.GameManagerRef.OppositeDirections < 0)
 			GameManager.GameManagerRef.OppositeDirections = 0;
 
-		// Mode 1 has no wrong lane time, so its value and reward are left out.
-		if (Singleton.SingletonRef.GameModeSelected == 1)
+		// The one-way mode has no wrong lane time, so its value and reward are left out.
+		if (Singleton.SingletonRef.GameModeSelected == Constants.OneWay_Mode)
 			WrongLaneValue.text = "-";
 		else
 			WrongLaneValue.text = string.Empty + GameManager.GameManagerRef.OppositeDirections.ToString("F1") + " SEC";
@@ -66,7 +66,7 @@ public class ResultScreenManager : MonoBehaviour {
 		OvertakeReward = GameManager.GameManagerRef.CloseOvertakes * 60;
 		// Casting truncates: 3.9 seconds above 100 km/h times 50 gives 195 coins.
 		HighSpeedReward =(int)(GameManager.GameManagerRef.KeepAbove100KMH * 50);
-		if (Singleton.SingletonRef.GameModeSelected == 1)
+		if (Singleton.SingletonRef.GameModeSelected == Constants.OneWay_Mode)
 			WrongLaneReward = 0;
 		else
 			WrongLaneReward = (int)(GameManager.GameManagerRef.OppositeDirections * 100);
@@ -167,21 +167,21 @@ public class ResultScreenManager : MonoBehaviour {
 
 		// Only the best score for the selected mode is checked and saved, so any other mode value
 		// returns false.
-		if (Singleton.SingletonRef.GameModeSelected == 1) {
+		if (Singleton.SingletonRef.GameModeSelected == Constants.OneWay_Mode) {
 			if(GameManager.GameManagerRef.Score > Singleton.SingletonRef.GetBestOneWayScore()){
 				Singleton.SingletonRef.SetBestOneWayScore(GameManager.GameManagerRef.Score);
 				return true;
 			}
 		}
 
-		if (Singleton.SingletonRef.GameModeSelected == 2) {
+		if (Singleton.SingletonRef.GameModeSelected == Constants.TwoWay_Mode) {
 			if(GameManager.GameManagerRef.Score > Singleton.SingletonRef.GetBestTwoWayScore()){
 				Singleton.SingletonRef.SetBestTwoWayScore(GameManager.GameManagerRef.Score);
 				return true;
 			}
 		}
 
-		if (Singleton.SingletonRef.GameModeSelected == 3) {
+		if (Singleton.SingletonRef.GameModeSelected == Constants.Timer_Mode) {
 			if(GameManager.GameManagerRef.Score > Singleton.SingletonRef.GetBestTimerScore()){
 				Singleton.SingletonRef.SetBestTimerScore(GameManager.GameManagerRef.Score);
 				return true;

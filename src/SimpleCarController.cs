@@ -759,10 +759,10 @@ public class SimpleCarController : MonoBehaviour {
         //AiCarCollision
         if (other.CompareTag("AiCars"))
         {
-            // Direction 2 is set by TrafficManager for oncoming lanes. Hitting oncoming traffic
+            // The down direction is set by TrafficManager for oncoming lanes. Hitting oncoming traffic
             // always ends the run. Hitting same-direction traffic ends it only at speed 75 or
             // above. Below that the car is dashed, blinks and respawns after 2 s.
-            if(other.GetComponent<AiCar>().CarStatus.direction == 2)
+            if(other.GetComponent<AiCar>().CarStatus.direction == Constants.Down_Direction)
             {
                 GameManager.GameManagerRef.isCarCollided = true;
                 other.GetComponent<AiCar>().CarStatus.Am_i_Collided = true;

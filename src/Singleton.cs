@@ -5,7 +5,7 @@ public class Singleton : MonoBehaviour
 {
     public static Singleton SingletonRef;
     [HideInInspector]
-    public int GameModeSelected = 1;
+    public int GameModeSelected = Constants.OneWay_Mode;
     int SelectedPlayerCar;
     public bool isClearDataOnStart;
     public bool isPlayButtonPressed;
@@ -31,7 +31,7 @@ public class Singleton : MonoBehaviour
         // The object survives scene loads, so this one instance keeps the settings and cached
         // values for the whole session.
         DontDestroyOnLoad(gameObject);
-        GameModeSelected = 2;
+        GameModeSelected = Constants.TwoWay_Mode;
         SingletonRef = this;
 
         // ClearData must run before InitializeVariables so the wiped store is seen as a first

@@ -42,9 +42,9 @@ public class TrafficManager : MonoBehaviour {
     // Use this for initialization
     void Start() {
 
-        if (GameManager.GameManagerRef.GetSelectedMode() == 3)
+        if (GameManager.GameManagerRef.GetSelectedMode() == Constants.Timer_Mode)
         {
-            // Mode 3 sets the cap to zero. The check in IsCarSpawningRequired uses <=, so one car
+            // The timer mode sets the cap to zero. The check in IsCarSpawningRequired uses <=, so one car
             // is still allowed when none are on the track.
             MaxCarAllowedOnTrack = 0;
         }
@@ -62,7 +62,7 @@ public class TrafficManager : MonoBehaviour {
         NextLaneChangeCarAfter = UnityEngine.Random.Range(4, 10);
 
         //Inverting Lane Directions
-        if (GameManager.GameManagerRef.GetSelectedMode() != 1)
+        if (GameManager.GameManagerRef.GetSelectedMode() != Constants.OneWay_Mode)
         {
             Vector3 temp = LanesSpwanTransform[0].transform.localEulerAngles;
             temp.y = 180f;
@@ -112,10 +112,10 @@ public class TrafficManager : MonoBehaviour {
 
     private void FixedUpdate()
     {
-        if ((GameManager.GameManagerRef.GetSelectedMode() !=3))
+        if ((GameManager.GameManagerRef.GetSelectedMode() != Constants.Timer_Mode))
         {
             // Every 35 s the car cap goes up by one and wraps from 6 back to 2, cycling 3, 4, 5,
-            // 2, 3 and so on. Mode 3 never changes it.
+            // 2, 3 and so on. The timer mode never changes it.
             relativeTimePassed += Time.deltaTime;
             if (relativeTimePassed >= 35)
             {
@@ -169,21 +169,21 @@ public class TrafficManager : MonoBehaviour {
             TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().LaneNumber = AiCarLaneID;
 
             //Inverting Direction to Reversed
-            if (GameManager.GameManagerRef.GetSelectedMode() != 1)
+            if (GameManager.GameManagerRef.GetSelectedMode() != Constants.OneWay_Mode)
             {
                 if (AiCarLaneID == 0 || AiCarLaneID == 1)
                 {
-                    TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().direction = 2;
+                    TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().direction = Constants.Down_Direction;
                 }
                 else
                 {
-                    TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().direction = 1;
+                    TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().direction = Constants.UP_Direction;
                 }
             }
 
             else
             {
-                TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().direction = 1;
+                TempObj[CarArrayIndex].GetComponent<AiCar>().GetCarStatus().direction = Constants.UP_Direction;
             }
 
             isCarRequired = false;
