@@ -142,12 +142,12 @@ public class AiCar : MonoBehaviour {
 					isDestoryRequired = false;
 					// Cars more than 15 units behind the player or 150 units ahead leave the lane
 					// list and are destroyed in this frame.
-					if(GameManager.GameManagerRef.GetPlayerCar().transform.position.z - transform.position.z >15f)
+					if(GameManager.GameManagerRef.GetPlayerCar().transform.position.z - transform.position.z > Constants.BackSideDestroyCarDistance)
 					{
 						TrafficManager.RemoveCarFromList(GetSlotLaneNumber(),CarStatus.MyIndexNumber);
 						isDestoryRequired = true;
 					}
-					if(transform.position.z - GameManager.GameManagerRef.GetPlayerCar().transform.position.z >150f)
+					if(transform.position.z - GameManager.GameManagerRef.GetPlayerCar().transform.position.z > Constants.FrontSideDestroyCarDistance)
 					{
 						TrafficManager.RemoveCarFromList(GetSlotLaneNumber(),CarStatus.MyIndexNumber);
 						isDestoryRequired = true;
@@ -236,7 +236,7 @@ public class AiCar : MonoBehaviour {
                 if(i!=CarStatus.MyIndexNumber)
                 {
                     float TempDistance = MyLaneObj[i].transform.position.z - transform.position.z;
-                    if(TempDistance >=0 && TempDistance <=10)
+                    if(TempDistance >=0 && TempDistance <= Constants.AlarmingMinDistance)
                     {
                         return true;
                     }

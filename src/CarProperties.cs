@@ -162,20 +162,20 @@ public class CarProperties : MonoBehaviour {
 	/// Speed gains 1 per level. For BLADE at level 2, 105 + 2 = 107.
 	/// </summary>
 	public static int GetSpeedMaxAttribute(int CarID_){
-		int valueMax = BaseCarValues[CarID_].SpeedMaxBase + CarValues[CarID_].SpeedMaxLevel * 1;
+		int valueMax = BaseCarValues[CarID_].SpeedMaxBase + CarValues[CarID_].SpeedMaxLevel * Constants.TopSpeedUpgradeStageValue;
 		return valueMax;
 	}
 	public static float GetAcclerationAttribute(int CarID_){
 		// Acceleration gains 2 per level. For DRAGON at level 3, 130 + 6 = 136.
-		return BaseCarValues[CarID_].AcclerationBase + 2 * CarValues[CarID_].AccelerationLevel; 
+		return BaseCarValues[CarID_].AcclerationBase + Constants.AccelerationUpgradeStageValue * CarValues[CarID_].AccelerationLevel; 
 	}
 	public static float GetHandlingAttribute(int CarID_){
 		// Handling gains 0.1 per level. For SHARK at level 5, 18 + 0.5 = 18.5.
-		return BaseCarValues[CarID_].HandlingBase + (0.1f)*CarValues[CarID_].HandlingLevel;
+		return BaseCarValues[CarID_].HandlingBase + Constants.HandlingUpgradeStageValue * CarValues[CarID_].HandlingLevel;
 	}
 	public static float GetBrakingAttribute(int CarID_){
 		// Braking gains 1 per level.
-		return BaseCarValues[CarID_].BrakingBase + 1 * CarValues[CarID_].BrakingLevel;
+		return BaseCarValues[CarID_].BrakingBase + Constants.BrakingUpgradeStageValue * CarValues[CarID_].BrakingLevel;
 	}
 
 }

@@ -41,7 +41,7 @@ public class EnvSelectionManager : MonoBehaviour {
 
 		if (isDesertUnlocked == 0) {
 			// The prices shown here must match the amounts charged in CurrencyButtonClicked.
-			DesertCostText.text = "" + 40000;
+			DesertCostText.text = "" + Constants.DesertEnvCost;
 			CurrencyButtons [0].SetActive (true);
 			Locks [0].SetActive (true);
 		} else {
@@ -49,7 +49,7 @@ public class EnvSelectionManager : MonoBehaviour {
 			Locks [0].SetActive (false);
 		}
 		if (isNightUnlocked == 0) {
-			CityNightCostText.text = "" + 80000;
+			CityNightCostText.text = "" + Constants.CityNightEnvCost;
 			CurrencyButtons [1].SetActive (true);
 			Locks [1].SetActive (true);
 		} else {
@@ -99,8 +99,8 @@ public class EnvSelectionManager : MonoBehaviour {
 	public void CurrencyButtonClicked(int CurrencyButtonIndex_)
 	{
 		if (CurrencyButtonIndex_ == 1) {
-			if(Singleton.SingletonRef.GetTotalCoinBalance() >= 40000){
-				Singleton.SingletonRef.UpdateTotalCoinBalance(Singleton.SingletonRef.TotalCoinBalance - 40000);
+			if(Singleton.SingletonRef.GetTotalCoinBalance() >= Constants.DesertEnvCost){
+				Singleton.SingletonRef.UpdateTotalCoinBalance(Singleton.SingletonRef.TotalCoinBalance - Constants.DesertEnvCost);
 				TotalBalanceText.text = "" + Singleton.SingletonRef.TotalCoinBalance;
 
 				CurrencyButtons[0].SetActive(false);
@@ -115,8 +115,8 @@ public class EnvSelectionManager : MonoBehaviour {
 			}
 		}
 		if (CurrencyButtonIndex_ == 2) {
-			if(Singleton.SingletonRef.GetTotalCoinBalance() >= 80000){
-				Singleton.SingletonRef.UpdateTotalCoinBalance(Singleton.SingletonRef.TotalCoinBalance - 80000);
+			if(Singleton.SingletonRef.GetTotalCoinBalance() >= Constants.CityNightEnvCost){
+				Singleton.SingletonRef.UpdateTotalCoinBalance(Singleton.SingletonRef.TotalCoinBalance - Constants.CityNightEnvCost);
 				TotalBalanceText.text = "" + Singleton.SingletonRef.TotalCoinBalance;
 
 				CurrencyButtons[1].SetActive(false);

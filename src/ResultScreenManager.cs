@@ -62,14 +62,14 @@ public class ResultScreenManager : MonoBehaviour {
 			WrongLaneValue.text = string.Empty + GameManager.GameManagerRef.OppositeDirections.ToString("F1") + " SEC";
 
 		//Show Reward here
-		DistanceReward = (int)(GameManager.GameManagerRef.DistanceTravelled * 100);
-		OvertakeReward = GameManager.GameManagerRef.CloseOvertakes * 60;
+		DistanceReward = (int)(GameManager.GameManagerRef.DistanceTravelled * Constants.BaseDistanceReward);
+		OvertakeReward = GameManager.GameManagerRef.CloseOvertakes * Constants.BaseOvertakeReward;
 		// Casting truncates: 3.9 seconds above 100 km/h times 50 gives 195 coins.
-		HighSpeedReward =(int)(GameManager.GameManagerRef.KeepAbove100KMH * 50);
+		HighSpeedReward =(int)(GameManager.GameManagerRef.KeepAbove100KMH * Constants.BaseHighSpeedReward);
 		if (Singleton.SingletonRef.GameModeSelected == Constants.OneWay_Mode)
 			WrongLaneReward = 0;
 		else
-			WrongLaneReward = (int)(GameManager.GameManagerRef.OppositeDirections * 100);
+			WrongLaneReward = (int)(GameManager.GameManagerRef.OppositeDirections * Constants.BaseWrongLaneReward);
 
 		TotalReward = DistanceReward + OvertakeReward + HighSpeedReward + WrongLaneReward;
 

@@ -199,7 +199,7 @@ public class SimpleCarController : MonoBehaviour {
         Vector3 localVelocity = transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity);
         // Local forward velocity divided by 0.25 gives the game's speed units, so 25 m/s reads as
         // 100. Reversing gives a negative value, and the cast truncates toward zero.
-        CurrentCarSpeed = (int)(localVelocity.z / 0.25f);
+        CurrentCarSpeed = (int)(localVelocity.z / Constants.MPH_Divider);
         //Input Manager
         if (GameManager.GameManagerRef.isStartGame)
         {

@@ -15,10 +15,10 @@ public class TrafficManager : MonoBehaviour {
 
     public static GameObject[] LanesSpwanTranformCopy;
 
-    [HideInInspector]public static GameObject[] LaneOneCars = new GameObject[2];
-    [HideInInspector]public static GameObject[] LaneTwoCars = new GameObject[2];
-    [HideInInspector]public static GameObject[] LaneThreeCars = new GameObject[2];
-    [HideInInspector]public static GameObject[] LaneFourCars = new GameObject[2];
+    [HideInInspector]public static GameObject[] LaneOneCars = new GameObject[Constants.MaxCarsPerLane];
+    [HideInInspector]public static GameObject[] LaneTwoCars = new GameObject[Constants.MaxCarsPerLane];
+    [HideInInspector]public static GameObject[] LaneThreeCars = new GameObject[Constants.MaxCarsPerLane];
+    [HideInInspector]public static GameObject[] LaneFourCars = new GameObject[Constants.MaxCarsPerLane];
 
    
     Transform CarTransform;
@@ -121,7 +121,7 @@ public class TrafficManager : MonoBehaviour {
             {
                 relativeTimePassed = 0;
                 MaxCarAllowedOnTrack += 1;
-                if (MaxCarAllowedOnTrack > 5)
+                if (MaxCarAllowedOnTrack > Constants.MaxCarDensityAllLanes)
                 {
                     MaxCarAllowedOnTrack = 2;
                 }
