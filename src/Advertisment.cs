@@ -138,7 +138,7 @@ public class Advertisment : MonoBehaviour {
         interstitial.LoadAd(request);
 
         // Handlers attach to each new instance, so they follow the replacement.
-        interstitial.OnAdFailedToLoad += InterstitialDelegate;
+        interstitial.OnAdFailedToLoad += InterstitialFailedToLoad;
         interstitial.OnAdLoaded+= InterstitialisLoaded;
         interstitial.OnAdClosed += InterstitialClosed;
     }
@@ -160,7 +160,7 @@ public class Advertisment : MonoBehaviour {
     {
        return  interstitial.IsLoaded();
     }
-   public void InterstitialDelegate(object sender, System.EventArgs args) {
+   public void InterstitialFailedToLoad(object sender, System.EventArgs args) {
 
         messageText = "Failed to load";
         // Reloads at once with the stored request, with no delay.

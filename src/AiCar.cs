@@ -113,19 +113,19 @@ public class AiCar : MonoBehaviour {
 								{
 									// A new slot is taken in the target lane before moving. The
 									// car's LaneNumber changes only once the move is finished.
-									int TempGetNumber = TrafficManager.OtherLaneFree_AllotCar(3,CarStatus.MyIndexNumber);
-									if(TempGetNumber >=0)
+									int NewIndexNumber = TrafficManager.OtherLaneFree_AllotCar(3,CarStatus.MyIndexNumber);
+									if(NewIndexNumber >=0)
 									{
-										CarStatus.MyIndexNumber = TempGetNumber;
+										CarStatus.MyIndexNumber = NewIndexNumber;
 										isChangeLane = true;
 									}
 								}
 								if(CarStatus.LaneNumber == 3)
 								{
-									int TempGetNumber = TrafficManager.OtherLaneFree_AllotCar(2,CarStatus.MyIndexNumber);
-									if(TempGetNumber >=0)
+									int NewIndexNumber = TrafficManager.OtherLaneFree_AllotCar(2,CarStatus.MyIndexNumber);
+									if(NewIndexNumber >=0)
 									{
-										CarStatus.MyIndexNumber = TempGetNumber;
+										CarStatus.MyIndexNumber = NewIndexNumber;
 										isChangeLane = true;
 									}
 								}
@@ -330,7 +330,7 @@ public class AiCar : MonoBehaviour {
     }
     float GetBreakingForce()
     {
-        return 1 * -1 * CarStatus.BreakingForce;
+        return -1 * CarStatus.BreakingForce;
     }
     /*************************************************/
    

@@ -162,8 +162,7 @@ public class CarProperties : MonoBehaviour {
 	/// Speed gains 1 per level. For BLADE at level 2, 105 + 2 = 107.
 	/// </summary>
 	public static int GetSpeedMaxAttribute(int CarID_){
-		int valueMax = BaseCarValues[CarID_].SpeedMaxBase + CarValues[CarID_].SpeedMaxLevel * Constants.TopSpeedUpgradeStageValue;
-		return valueMax;
+		return BaseCarValues[CarID_].SpeedMaxBase + CarValues[CarID_].SpeedMaxLevel * Constants.TopSpeedUpgradeStageValue;
 	}
 	public static float GetAcclerationAttribute(int CarID_){
 		// Acceleration gains 2 per level. For DRAGON at level 3, 130 + 6 = 136.

@@ -201,8 +201,7 @@ public class MenuManager : MonoBehaviour
 	
 	public void CarPurchaseMade()
 	{
-		int NewBalance = 0;
-		NewBalance = Singleton.SingletonRef.GetTotalCoinBalance() - CarProperties.CarValues[ShowingCarIndex].Cost;
+		int NewBalance = Singleton.SingletonRef.GetTotalCoinBalance() - CarProperties.CarValues[ShowingCarIndex].Cost;
 		Debug.Log("TotalNewBalance"+NewBalance);
 		// The purchase only goes through if the balance would not go negative; for example 500
 		// coins and a cost of 300 leaves 200, while a cost of 600 does nothing.

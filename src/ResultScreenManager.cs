@@ -73,11 +73,9 @@ public class ResultScreenManager : MonoBehaviour {
 
 		TotalReward = DistanceReward + OvertakeReward + HighSpeedReward + WrongLaneReward;
 
-		int TempCoinBalance = Singleton.SingletonRef.GetTotalCoinBalance ();
-		TempCoinBalance += TotalReward;
 		// The new balance is saved before the reward texts are filled in, so coins are added even
 		// if the screen is left early.
-		Singleton.SingletonRef.UpdateTotalCoinBalance (TempCoinBalance);
+		Singleton.SingletonRef.UpdateTotalCoinBalance (Singleton.SingletonRef.GetTotalCoinBalance () + TotalReward);
 
 		DistanceRewardText.text = string.Empty + DistanceReward;
 		OverTakeRewardText.text = string.Empty + OvertakeReward;

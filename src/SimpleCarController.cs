@@ -610,7 +610,7 @@ public class SimpleCarController : MonoBehaviour {
 
         index = 5;
         AllowableForce[index] = MaxForce * 0.3f;
-        AllowableSpeed[index] = (int)(TopSpeed);
+        AllowableSpeed[index] = TopSpeed;
         AllowableBodyTilt[index] = 2200;
 
     }
