@@ -25,8 +25,8 @@ public class AiCar : MonoBehaviour {
     Vector3 Lane3Transform = Vector3.zero,Lane4Transform = Vector3.zero;
     public int divisionNumber = 1;
     bool isChangeLane;
-    GameObject [] MyLaneObj = new GameObject[2]; //FULL LANE OBJECT
-    GameObject [] OtherLaneObj = new GameObject[2];
+    GameObject [] MyLaneObj = new GameObject[Constants.MaxCarsPerLane]; //FULL LANE OBJECT
+    GameObject [] OtherLaneObj = new GameObject[Constants.MaxCarsPerLane];
     bool isDestoryRequired; //FOR OPTIMISATION PURPOSE TO DESTROY CAR OUTSIDE CAMERA RANGE 
     bool isColliderDisabledWhenAnybodyGotCollided;
     bool isDashedCarRemoved;

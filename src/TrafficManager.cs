@@ -135,7 +135,7 @@ public class TrafficManager : MonoBehaviour {
         int CarArrayIndex = -1;
 
 
-        GameObject[] TempObj = new GameObject[2];
+        GameObject[] TempObj = new GameObject[Constants.MaxCarsPerLane];
 
         int AiCarLaneID = GetSpawnLane();
   
@@ -213,7 +213,7 @@ public class TrafficManager : MonoBehaviour {
     public static void RemoveCarFromList(int LaneNumber_, int ArrayIndex_)
     {
         TotalLanesCarCount-=1;
-        GameObject[] TempObj = new GameObject[2];
+        GameObject[] TempObj = new GameObject[Constants.MaxCarsPerLane];
         switch (LaneNumber_)
         {
             case 0:
@@ -303,7 +303,7 @@ public class TrafficManager : MonoBehaviour {
     /// </summary>
     public static int OtherLaneFree_AllotCar(int LaneID_, int Currentindex_)
     {
-        GameObject[] TempObj = new GameObject[2];
+        GameObject[] TempObj = new GameObject[Constants.MaxCarsPerLane];
         switch (LaneID_)
         {
             case 0:
