@@ -8,8 +8,8 @@ public class AiCar : MonoBehaviour {
     public class Status
     {
         /// <summary>
-        /// A MyIndexNumber of -1 means the car has no slot in a lane array. The up direction drives
-        /// toward its own speed cap; any other value follows the player's speed.
+        /// A MyIndexNumber of -1 means the car has no slot in a lane array. The up direction
+        /// drives toward its own speed cap; any other value follows the player's speed.
         /// </summary>
         public int LaneNumber, MyIndexNumber = -1, direction = Constants.Down_Direction;
         public bool LaneChangeAllowed;

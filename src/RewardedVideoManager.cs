@@ -30,8 +30,8 @@ public class RewardedVideoManager : MonoBehaviour {
         if (isShowWatchVideo && Advertisment.AdvertismentManagerRef != null) {
             if (Advertisment.AdvertismentManagerRef.isRewardedAdLoaded() || UnityAdsManager.UnityAdsManagerRef.isRewardedVideoAvailable()) {
                 if (!WatchVideoButton.activeSelf) {
-                    // On the result screen the button appears after 2.3 s; elsewhere it appears with
-                    // no extra wait. One wait runs at a time.
+                    // On the result screen the button appears after 2.3 s; elsewhere it appears
+                    // with no extra wait. One wait runs at a time.
                     isShowWatchVideo = false;
                     if (Singleton.SingletonRef.CurrentScene == Constants.ResultScreen)
                     {

@@ -759,9 +759,9 @@ public class SimpleCarController : MonoBehaviour {
         //AiCarCollision
         if (other.CompareTag("AiCars"))
         {
-            // The down direction is set by TrafficManager for oncoming lanes. Hitting oncoming traffic
-            // always ends the run. Hitting same-direction traffic ends it only at speed 75 or
-            // above. Below that the car is dashed, blinks and respawns after 2 s.
+            // The down direction is set by TrafficManager for oncoming lanes. Hitting oncoming
+            // traffic always ends the run. Hitting same-direction traffic ends it only at speed 75
+            // or above. Below that the car is dashed, blinks and respawns after 2 s.
             if(other.GetComponent<AiCar>().CarStatus.direction == Constants.Down_Direction)
             {
                 GameManager.GameManagerRef.isCarCollided = true;

@@ -5,7 +5,8 @@ public class SplashScreenManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // After a 6 s splash the interstitial is requested, then the garage scene loads 0.1 s later.
+        // After a 6 s splash the interstitial is requested, then the garage scene loads 0.1 s
+        // later.
         StartCoroutine(Delay(6));
 
 	}

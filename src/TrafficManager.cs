@@ -44,8 +44,8 @@ public class TrafficManager : MonoBehaviour {
 
         if (GameManager.GameManagerRef.GetSelectedMode() == Constants.Timer_Mode)
         {
-            // The timer mode sets the cap to zero. The check in IsCarSpawningRequired uses <=, so one car
-            // is still allowed when none are on the track.
+            // The timer mode sets the cap to zero. The check in IsCarSpawningRequired uses <=, so
+            // one car is still allowed when none are on the track.
             MaxCarAllowedOnTrack = 0;
         }
 

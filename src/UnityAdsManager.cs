@@ -33,8 +33,8 @@ public class UnityAdsManager : MonoBehaviour {
 	}
 	System.Collections.IEnumerator ShowAdWhenReady()
 	{
-		// Polls once per frame until an ad is ready. In the gameplay scene it then ends without showing
-		// anything.
+		// Polls once per frame until an ad is ready. In the gameplay scene it then ends without
+		// showing anything.
 		while (!Advertisement.isReady())
 			yield return null;
         if (Singleton.SingletonRef.CurrentScene != Constants.GameplayScreen) {
